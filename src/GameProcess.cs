@@ -551,9 +551,9 @@ public class GameProcess : MonoBehaviour
 						}
 					}
 				}
-				// On timeout, mapChosse above 0 always loses; otherwise reaching the stored high
-				// score shows the win dialog.
-				if(GameControl.mapChosse>0){
+				// On timeout, a numbered level (mapChosse 0 and up) always loses; otherwise reaching
+				// the stored high score shows the win dialog.
+				if(GameControl.mapChosse>=0){
 					StartCoroutine(showDialogLose(0));
 				}
 				else if(GameControl.score>=PlayerPrefs.GetInt("high"+GameControl.mapChosse))
