@@ -333,6 +333,8 @@ public class GameProcess : MonoBehaviour
 		int score = PlayerPrefs.GetInt("Special"+GameControl.mapChosse);
 		score++;
 		PlayerPrefs.SetInt("Special"+GameControl.mapChosse,score);
+		dialogObject.SetActive (false);
+		removeAllBox();
 		initBoxSpecial();
 		playGame();
 		
@@ -421,6 +423,7 @@ public class GameProcess : MonoBehaviour
 		isCheckUnLock = false;
 		posXLock = -1;
 		posYLock = -1;
+		currentEnemyPos = -1;
 		checkMouseRunGame = 0;
 		valueBox = new int[totalBox, totalBox];
 		valuePositionMouse = new int[totalBox, totalBox];
