@@ -754,14 +754,14 @@ public class GameProcess : MonoBehaviour
 		soundManager.stopAudio(audio);
 		yield return new WaitForSeconds(time);
 		mouseResult.SetActive(true);
-		// -2 plays injury and -16 plays glue. An empty cell plays injury only if the cat is there
-		// too.
+		// A trap plays injury and glue plays glue. An empty cell plays injury only if the cat is
+		// there too.
 		switch (valueBox[currentPos/totalBox,currentPos - (currentPos/totalBox) * totalBox]) {
 			
-		case -2:
+		case Contants.TRAP:
 			mouseResult.GetComponent<Animator>().SetBool("injury",true);
 			break;
-		case -16:
+		case Contants.GLUE:
 			mouseResult.GetComponent<Animator>().SetBool("glue",true);
 			break;
 		case 0:
