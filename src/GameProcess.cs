@@ -142,9 +142,9 @@ public class GameProcess : MonoBehaviour
 		}
 		animMouseResult= mouseResult.GetComponent<Animator>();
 		
-		countItem[0].GetComponent<UILabel>().text = "" + new Contants().getItem(Contants.BOOM);
-		countItem[1].GetComponent<UILabel>().text = "" + new Contants().getItem(Contants.HAMMER);
-		countItem[2].GetComponent<UILabel>().text = "" + new Contants().getItem(Contants.KEY);
+		countItem[0].GetComponent<UILabel>().text = "" + constants.getItem(Contants.BOOM);
+		countItem[1].GetComponent<UILabel>().text = "" + constants.getItem(Contants.HAMMER);
+		countItem[2].GetComponent<UILabel>().text = "" + constants.getItem(Contants.KEY);
 		
 		
 	}
@@ -161,7 +161,7 @@ public class GameProcess : MonoBehaviour
                                      int.Parse(((string)GameControl.starList[i]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[2].ToString()));
 			dialogDescript.transform.FindChild("Bag").transform.FindChild("Star"+(i+1)).FindChild("Check").gameObject.SetActive(false);
 		}
-		string starValue = new Contants().getStarValue(GameControl.mapChosse);
+		string starValue = constants.getStarValue(GameControl.mapChosse);
 		Debug.LogError(starValue);
 		if (starValue!=string.Empty) {
 			for (int i=0;i<int.Parse(starValue.Split(new string[]{"_"},System.StringSplitOptions.RemoveEmptyEntries)[0]);i++){
