@@ -156,9 +156,9 @@ public class GameProcess : MonoBehaviour
 	void showDescription(){
 		for (int i=0;i<5;i++){
 			dialogDescript.transform.FindChild("Bag").transform.FindChild("Star"+(i+1)).FindChild("Child").GetComponent<UILabel>().text="" +
-				constants.getRequire(int.Parse(((string)GameControl.starList[i]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[0].ToString()),
-                                     int.Parse(((string)GameControl.starList[i]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[1].ToString()),
-                                     int.Parse(((string)GameControl.starList[i]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[2].ToString()));
+				constants.getRequire(int.Parse(((string)GameControl.starList[i]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[0]),
+                                     int.Parse(((string)GameControl.starList[i]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[1]),
+                                     int.Parse(((string)GameControl.starList[i]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[2]));
 			dialogDescript.transform.FindChild("Bag").transform.FindChild("Star"+(i+1)).FindChild("Check").gameObject.SetActive(false);
 		}
 		string starValue = constants.getStarValue(GameControl.mapChosse);
@@ -811,25 +811,25 @@ public class GameProcess : MonoBehaviour
 	{
 		bool starCondition = false;
 		int[] countSTAR = {1,0};
-		if(checkConditionStar(0,0,int.Parse(((string)GameControl.starList[1]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[2].ToString()))==true)
+		if(checkConditionStar(0,0,int.Parse(((string)GameControl.starList[1]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[2]))==true)
 		{
 			countSTAR[0] =2;
 		}
-		if(checkConditionStar(0,0,int.Parse(((string)GameControl.starList[2]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[2].ToString()))==true)
+		if(checkConditionStar(0,0,int.Parse(((string)GameControl.starList[2]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[2]))==true)
 		{
 			countSTAR[0] =3;
 		}
-		if(checkConditionStar(int.Parse(((string)GameControl.starList[3]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[0].ToString()), 
-                              int.Parse(((string)GameControl.starList[3]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[1].ToString()),
-                              int.Parse(((string)GameControl.starList[3]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[2].ToString()))==true)
+		if(checkConditionStar(int.Parse(((string)GameControl.starList[3]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[0]), 
+                              int.Parse(((string)GameControl.starList[3]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[1]),
+                              int.Parse(((string)GameControl.starList[3]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[2]))==true)
 		{
 			countSTAR[1] = 5;
 			starCondition = true;
 			
 		}
-		if(checkConditionStar(int.Parse(((string)GameControl.starList[4]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[0].ToString()), 
-                              int.Parse(((string)GameControl.starList[4]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[1].ToString()),
-                              int.Parse(((string)GameControl.starList[4]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[2].ToString()))==true)
+		if(checkConditionStar(int.Parse(((string)GameControl.starList[4]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[0]), 
+                              int.Parse(((string)GameControl.starList[4]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[1]),
+                              int.Parse(((string)GameControl.starList[4]).Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries)[2]))==true)
 		{
 			if (starCondition) {
 				countSTAR [1] = 6;
