@@ -359,24 +359,24 @@ public class GameProcess : MonoBehaviour
 		GameControl.dataList [0] = -1;
 		// Integer Random.RandomRange excludes its upper bound, so the tiles land in 1..11 and
 		// 13..23.
-		int valueTmp = UnityEngine.Random.RandomRange (1, 12);
-		int valueTmp1 = UnityEngine.Random.RandomRange (13, 24);
+		int positionTile1 = UnityEngine.Random.RandomRange (1, 12);
+		int positionTile2 = UnityEngine.Random.RandomRange (13, 24);
 		// Insert adds entries instead of replacing them, so the list grows past 25. Everything
 		// beyond index 24 is a zero, and init never reads it.
-		GameControl.dataList.Insert (valueTmp, 2);
-		GameControl.dataList.Insert (valueTmp1, 2);
-		int valueFinal = UnityEngine.Random.RandomRange (1, 24);
+		GameControl.dataList.Insert (positionTile1, 2);
+		GameControl.dataList.Insert (positionTile2, 2);
+		int positionCandy = UnityEngine.Random.RandomRange (1, 24);
 		Debug.LogError ("--" + GameControl.mapChosse);
 		if (GameControl.mapChosse == -3) {
 			while (true) {
 				// Re-rolls until the candy index differs from both tile indices.
-				if (valueFinal != valueTmp && valueFinal != valueTmp1) {
+				if (positionCandy != positionTile1 && positionCandy != positionTile2) {
 					break;
 				}
-				valueFinal = UnityEngine.Random.RandomRange (1, 24);
+				positionCandy = UnityEngine.Random.RandomRange (1, 24);
 			}
-			GameControl.dataList.Insert (valueFinal, Contants.CANDY);
-			Debug.LogError ("--" + valueFinal);
+			GameControl.dataList.Insert (positionCandy, Contants.CANDY);
+			Debug.LogError ("--" + positionCandy);
 		}
 		UIBackground.spriteName = "playBg2";
 		
@@ -429,20 +429,20 @@ public class GameProcess : MonoBehaviour
 		valuePositionMouse = new int[totalBox, totalBox];
 		
 		boxControl = new BoxItem[totalBox, totalBox];
-		int valueFinal = 0;
+		int valueCell = 0;
 	
 		for (int i = 0; i < totalBox; i++) {
 			for (int j = 0; j < totalBox; j++) {
-				valueFinal = (int)GameControl.dataList [(i * totalBox) + j];
+				valueCell = (int)GameControl.dataList [(i * totalBox) + j];
 				box [i * totalBox + j].SetActive(true);
 				boxControl [i, j] = null;
 				// -1 marks the mouse's start and -999 the cat's. Neither cell holds a tile, and
 				// the cat's cell is reserved with -1.
-				if (valueFinal == -1) {
+				if (valueCell == -1) {
 					valueBox [i, j] = 0;
 					currentPos = i * totalBox + j;
-					valuePositionMouse [i, j] = valueFinal;
-				} else if (valueFinal == -999) {
+					valuePositionMouse [i, j] = valueCell;
+				} else if (valueCell == -999) {
 					valueBox [i, j] = 0;
 					currentEnemyPos = i * totalBox + j;
 					valuePositionMouse [i, j] = -1;
@@ -455,10 +455,10 @@ public class GameProcess : MonoBehaviour
 				} else {
 					
 					valuePositionMouse [i, j] = 0;
-					valueBox [i, j] = valueFinal;
+					valueBox [i, j] = valueCell;
 					
 				}
-				if (valueFinal != 0 && valueFinal != -1) {
+				if (valueCell != 0 && valueCell != -1) {
 					
 					initStateBox (i, j);
 				}
