@@ -1479,10 +1479,10 @@ public class GameProcess : MonoBehaviour
 		} else {
 			// countImport counts how often each value was made by a merge; star kind 2 reads it.
 			if (countImport.ContainsKey (valueBox [i, k])) {
-				int valueBomb = (int)countImport [valueBox [i, k]];
-				valueBomb ++;
+				int countMade = (int)countImport [valueBox [i, k]];
+				countMade ++;
 				countImport.Remove (valueBox [i, k]);
-				countImport.Add (valueBox [i, k], valueBomb);
+				countImport.Add (valueBox [i, k], countMade);
 			} else {
 				countImport.Add (valueBox [i, k], 1);
 			}
@@ -1731,10 +1731,10 @@ public class GameProcess : MonoBehaviour
 			
 		} else {
 			if (countImport.ContainsKey (valueBox [k, i])) {
-				int valueBomb = (int)countImport [valueBox [k, i]];
-				valueBomb ++;
+				int countMade = (int)countImport [valueBox [k, i]];
+				countMade ++;
 				countImport.Remove (valueBox [k, i]);
-				countImport.Add (valueBox [k, i], valueBomb);
+				countImport.Add (valueBox [k, i], countMade);
 			} else {
 				countImport.Add (valueBox [k, i], 1);
 			}
