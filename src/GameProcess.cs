@@ -19,7 +19,7 @@ public class GameProcess : MonoBehaviour
 	public GameObject labelMonneey;
 	public GameObject practicleCamera;
 	public GameObject hammer, boom, fight, trap, target;
-	private GameObject boomMouse;
+	private GameObject effectObject;
 	
 	public GameObject mouseControl, catControl;
 	
@@ -2571,10 +2571,10 @@ public class GameProcess : MonoBehaviour
 	
 	void showEffect(GameObject effect,int time,int pos)
 	{
-		boomMouse = Instantiate (effect, box [pos].transform.position, Quaternion.identity) as GameObject;
-		boomMouse.transform.parent = practicleCamera.transform;
+		effectObject = Instantiate (effect, box [pos].transform.position, Quaternion.identity) as GameObject;
+		effectObject.transform.parent = practicleCamera.transform;
 		
-		Destroy (boomMouse, time);
+		Destroy (effectObject, time);
 		
 	}
 	
